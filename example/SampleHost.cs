@@ -18,10 +18,10 @@ namespace Nano3TopologyExample
         #region Constant definition
         public const string DOMAIN_ID = "ATV12";
         public const string PARAMETER_MODEL_PATH = DOMAIN_ID + "#SystemDeviceModule#SystemDeviceModule.CD.ParameterModel";
-        public const string EXTRA_DATA_PATH = DOMAIN_ID + "#SystemDeviceModule#SystemDeviceModule.CD.ExtraData.ParameterModel";
+        private const string EXTRA_DATA_PATH = DOMAIN_ID + "#SystemDeviceModule#SystemDeviceModule.CD.ExtraData.ParameterModel";
         public const string IDENTIFICATION_PATH = "MDL#Topology|CFG#Drive_Temp|PRM#Drive_Identification|ATB#";
-        public const string SUPPORTED_VALUES = "|PPT#SupportedValues";
-        public const string USER_LEVEL_PATH = "MDL#Environment|CFG#ProjectInformation|PRM#UserInformation|ATB#UserLevel";
+        private const string SUPPORTED_VALUES = "|PPT#SupportedValues";
+        private const string USER_LEVEL_PATH = "MDL#Environment|CFG#ProjectInformation|PRM#UserInformation|ATB#UserLevel";
 
         /// <summary> The ratings' attributes, in the order of the values in RATINGS. </summary>
         private static readonly string[] RATING_NAMES = { "Drive_Supply Voltage", "Drive_Nominal Power", "Drive_Nominal Current", "Drive_Max Transient Current" };
