@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using GUIDeviceLibrary.TopologyPanel;
 using GUILibraryInterfaces.Common.Services;
@@ -48,18 +49,17 @@ namespace Nano3TopologyExample
             model.AddAttribute(IDENTIFICATION_PATH + "Drive_Firmware Version" + SUPPORTED_VALUES, new[] { "1.1", "1.2", "2.0" });
             model.AddAttribute(IDENTIFICATION_PATH + "Drive_Firmware Version", "1.2");
             IAttribute reference = model.AddAttribute(IDENTIFICATION_PATH + "Drive_Reference", "DRV-A037");
-            for (int i = 0; i < RATING_NAMES.Length; i++)
+            IAttribute[] ratings = RATING_NAMES.Select(name => model.AddAttribute(IDENTIFICATION_PATH + name, null)).ToArray();
+            // As the device description does, each reference brings its own ratings.
+            EventHandler setRatings = delegate
             {
-                model.AddAttribute(IDENTIFICATION_PATH + RATING_NAMES[i], RATINGS[reference.AsString()][i]);
-            }
-            // As the device description does, a new reference brings its own ratings.
-            reference.ValueChanged += delegate
-            {
-                for (int i = 0; i < RATING_NAMES.Length; i++)
+                for (int i = 0; i < ratings.Length; i++)
                 {
-                    ((IAttribute)model.GetElement(IDENTIFICATION_PATH + RATING_NAMES[i])).Value = RATINGS[reference.AsString()][i];
+                    ratings[i].Value = RATINGS[reference.AsString()][i];
                 }
             };
+            setRatings(reference, EventArgs.Empty);
+            reference.ValueChanged += setRatings;
             kernel.ElementsProvider.AddElement(PARAMETER_MODEL_PATH, model);
 
             ParametersManagerBrick extraData = new ParametersManagerBrick();
