@@ -423,7 +423,7 @@ namespace Nano3TopologyPanel
             comboReference.Focus();
             string _persitenceExtraDataBrickPath = kernel.DomainId + _ExtraDataPath;
             envPm = kernel.ElementsProvider.GetElement<ParametersManagerBrick>(_persitenceExtraDataBrickPath);
-            topologyBtnState = (IAttribute)envPm.GetElement("false");
+            topologyBtnState = (IAttribute)envPm.GetElement(topology_btn_Ok_State);
             // Links are registered before the observer check, so observers still see every value
             // even though they cannot edit.
             LinkNanoTopologyInterface(true);
