@@ -628,13 +628,7 @@ namespace Nano3TopologyPanel
         /// <returns>customized item</returns>
         private string CustomizeComboItem(bool reset, PSComboBoxAdv comboBox, string item)
         {
-
-            string customizedItem = item;
-
-
-
-            return customizedItem;
-
+            return item;
         }
 
         /// <summary>
