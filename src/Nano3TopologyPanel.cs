@@ -377,7 +377,7 @@ namespace Nano3TopologyPanel
 
         #region fields
         /// <summary> Path of the OK button state attribute. </summary>
-        private readonly string topology_btn_Ok_State = "MDL#Environment|CFG#ApplicativeStates|PRM#Topology_OK_Button_State|ATB#value";
+        private readonly string topologyBtnOkStatePath = "MDL#Environment|CFG#ApplicativeStates|PRM#Topology_OK_Button_State|ATB#value";
 
         /// <summary> Call back fro topology data changed. </summary>
         public override event TopologyDataChangedDelegate TopologyDataChanged;
@@ -423,7 +423,7 @@ namespace Nano3TopologyPanel
             comboReference.Focus();
             string _persitenceExtraDataBrickPath = kernel.DomainId + _ExtraDataPath;
             envPm = kernel.ElementsProvider.GetElement<ParametersManagerBrick>(_persitenceExtraDataBrickPath);
-            topologyBtnState = (IAttribute)envPm.GetElement(topology_btn_Ok_State);
+            topologyBtnState = (IAttribute)envPm.GetElement(topologyBtnOkStatePath);
             // Links are registered before the observer check, so observers still see every value
             // even though they cannot edit.
             LinkNanoTopologyInterface(true);
