@@ -12,7 +12,7 @@ using Xunit;
 namespace Nano3TopologyPanel.Tests
 {
     /// <summary>
-    /// Opens the panel as the example host does, and checks the jobs of ../shared/JOBS.md.
+    /// Opens the panel as the example host does, and checks what it does for the host.
     /// </summary>
     public class Nano3TopologyPanelTests : IDisposable
     {
